@@ -160,27 +160,11 @@ namespace UnityEngine
 	
 	public class Behaviour : Component
 	{
-		bool on = true;
-		
-		public bool enabled
-		{
-			get { return on; }
-			set
-			{
-				if (on != value)
-				{
-					on = value;
-					if (gameObject.activeSelf)
-					{
-						Send(value ? "OnEnable" : "OnDisable");
-					}
-				}
-			}
-		}
+		public bool enabled = true;
 		
 		public bool isActiveAndEnabled
 		{
-			get { return on && !destroyed && gameObject.activeSelf; }
+			get { return enabled && !destroyed && gameObject.activeSelf; }
 		}
 	}
 	

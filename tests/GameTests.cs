@@ -53,6 +53,20 @@ public class GameTests
 	}
 	
 	[Fact]
+	public void MobileStartShowsHintAfterDelay()
+	{
+		Begin ("normal", "Android");
+		GameScene.Run ("PauseGame", "false");
+		GameScene.Run ("wait", "5.2");
+		Assert.StartsWith ("Use the Mini Map", Message);
+		Assert.True (game.arrow.enabled);
+		Begin ("normal", "Android", "GamePlayCount");
+		GameScene.Run ("PauseGame", "false");
+		GameScene.Run ("wait", "5.2");
+		Assert.Equal ("Find all 4 Members of your Clan", Message);
+	}
+	
+	[Fact]
 	public void GroupsFollowSavedProgress()
 	{
 		Play ("normal", "HyenaBoss");
