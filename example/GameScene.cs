@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public static class GameScene
 {
 	//the scene as the editor holds it: every inspector field filled, clips and art blank
-	public static GameController Build()
+	static void Build()
 	{
 		new GameObject ("InApp").AddComponent<KTInApp> ();
 		GameController game = new GameObject ("GameController").AddComponent<GameController> ();
@@ -27,7 +27,6 @@ public static class GameScene
 		KTCamera follow = new GameObject ("Main Camera").AddComponent<Camera> ().gameObject.AddComponent<KTCamera> ();
 		follow.enabled = false;
 		follow.target = game.player.transform;
-		return game;
 	}
 	
 	static void Fill(Component script)

@@ -174,7 +174,8 @@ public class GameTests
 	[Fact]
 	public void DamageWarnsThenKills()
 	{
-		Play ();
+		//the second play shows an interstitial at game over
+		Play ("normal", "GamePlayCount");
 		game.player.isInvincible = true;
 		game.ApplyPlayerDamage (50);
 		game.player.isInvincible = false;
@@ -188,7 +189,7 @@ public class GameTests
 		Assert.Equal (Constants.PlayerState.kPlayerDead, game.player.State);
 		Assert.True (game.uiController.gameOverPanel.activeSelf);
 		Assert.Contains ("[sound] gameOver", output.ToString ());
-		Assert.DoesNotContain ("[ad]", output.ToString ());
+		Assert.Contains ("[ad] interstitial", output.ToString ());
 	}
 	
 	[Fact]
