@@ -15,7 +15,6 @@ public static class GameScene
 		GameController game = new GameObject ("GameController").AddComponent<GameController> ();
 		Fill (game);
 		game.adShowTimeInSeconds = 60;
-		game.mateAttackTimeInSeconds = 180;
 		game.player.gameObject.AddComponent<Rigidbody> ();
 		game.joystick.AddComponent<EasyJoystick> ().receiver = game.gameObject;
 		UIController ui = game.uiController;
