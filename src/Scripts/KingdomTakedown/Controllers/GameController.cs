@@ -221,166 +221,166 @@ public class GameController : MonoBehaviour
 	
 	void SetEnemyClansAndSuperBosses()
 	{
-		bool m, s, h, x;
-		m = s = h = x = false;
+		bool showMountainClan, showGreyBeardClan, showShortHairClan, showShadowClan;
+		showMountainClan = showGreyBeardClan = showShortHairClan = showShadowClan = false;
 		
-		bool hya, leo, cro, che, ele, hip;
-		hya = leo = cro = che = ele = hip = false;
+		bool showHyenaSuperBoss, showLeopardSuperBoss, showCrocSuperBoss, showCheetahSuperBoss, showElephantSuperBoss, showHippoSuperBoss;
+		showHyenaSuperBoss = showLeopardSuperBoss = showCrocSuperBoss = showCheetahSuperBoss = showElephantSuperBoss = showHippoSuperBoss = false;
 		
 		if (!Controller.IsHyenaBossUnlocked() || Controller.IsEnemyClanKilled (2))
 		{
-			m = false;
+			showMountainClan = false;
 			
 			if (Controller.IsEnemyClanKilled (2) && !Controller.IsElephantSuperBossUnlocked())
 			{
-				ele = true;
+				showElephantSuperBoss = true;
 			}
 			if (Controller.IsEnemyClanKilled (2) && !Controller.IsHyenaSuperBossUnlocked())
 			{
-				hya = true;
+				showHyenaSuperBoss = true;
 			}
 		}
 		else
 		{
-			m = true;
+			showMountainClan = true;
 		}
 		
 		if (!Controller.IsCheetahBossUnlocked() || Controller.IsEnemyClanKilled (1))
 		{
-			s = false;
+			showGreyBeardClan = false;
 			
 			if (Controller.IsEnemyClanKilled (1) && !Controller.IsCheetahSuperBossUnlocked())
 			{
-				che = true;
+				showCheetahSuperBoss = true;
 			}
 		}
 		else
 		{
-			s = true;
+			showGreyBeardClan = true;
 		}
 		
 		if (!Controller.IsLeopardBossUnlocked () || Controller.IsEnemyClanKilled (3))
 		{
-			x = false;
+			showShadowClan = false;
 			
 			if (Controller.IsEnemyClanKilled (3) && !Controller.IsLeopardSuperBossUnlocked())
 			{
-				leo = true;
+				showLeopardSuperBoss = true;
 			}
 			if (Controller.IsEnemyClanKilled(3) && !Controller.IsCrocSuperBossUnlocked())
 			{
-				cro = true;
+				showCrocSuperBoss = true;
 			}
 		}
 		else
 		{
-			x = true;
+			showShadowClan = true;
 		}
 		
 		if (!Controller.IsHippoBossUnlocked () || Controller.IsEnemyClanKilled (4))
 		{
-			h = false;
+			showShortHairClan = false;
 			
 			if (Controller.IsEnemyClanKilled (4) && !Controller.IsHippoSuperBossUnlocked ())
 			{
-				hip = true;
+				showHippoSuperBoss = true;
 			}
 		}
 		else
 		{
-			h = true;
+			showShortHairClan = true;
 		}
 		
-		bool h1, h2, h3, h4, h5, h6;
-		h1 = h2 = h3 = h4 = h5 = h6 = false;
+		bool showHyenaBoss, showHippoBoss, showCrocBoss, showLeopardBoss, showCheetahBoss, showElephantBoss;
+		showHyenaBoss = showHippoBoss = showCrocBoss = showLeopardBoss = showCheetahBoss = showElephantBoss = false;
 		
 		if (Controller.IsHyenaBossUnlocked())
 		{
 			heynaBossGroup.SetActive (false);
-			h1 = false;
+			showHyenaBoss = false;
 		}
 		else
 		{
-			h1 = true;
-			hya = false;
+			showHyenaBoss = true;
+			showHyenaSuperBoss = false;
 		}
 		
 		if (Controller.IsHippoBossUnlocked())
 		{
 			hippoBossGroup.SetActive (false);
-			h2 = false;
+			showHippoBoss = false;
 		}
 		else
 		{
-			h2 = true;
-			hip = false;
+			showHippoBoss = true;
+			showHippoSuperBoss = false;
 		}
 		
 		if (Controller.IsCrocBossUnlocked ())
 		{
 			crocBossGroup.SetActive (false);
-			h3 = false;
+			showCrocBoss = false;
 		}
 		else
 		{
-			h3 = true;
-			cro = false;
+			showCrocBoss = true;
+			showCrocSuperBoss = false;
 		}
 		
 		if (Controller.IsLeopardBossUnlocked ())
 		{
 			leopardBossGroup.SetActive (false);
-			h4 = false;
+			showLeopardBoss = false;
 		}
 		else
 		{
-			h4 = true;
-			leo = false;
+			showLeopardBoss = true;
+			showLeopardSuperBoss = false;
 		}
 		
 		if (Controller.IsCheetahBossUnlocked ())
 		{
 			cheetahBossGroup.SetActive (false);
-			h5 = false;
+			showCheetahBoss = false;
 		}
 		else
 		{
-			h5 = true;
-			che = false;
+			showCheetahBoss = true;
+			showCheetahSuperBoss = false;
 		}
 		
 		if (Controller.IsElephantBossUnlocked())
 		{
 			elephantBossGroup.SetActive (false);
-			h6 = false;
+			showElephantBoss = false;
 		}
 		else
 		{
-			h6 = true;
-			ele = false;
+			showElephantBoss = true;
+			showElephantSuperBoss = false;
 		}
 		
 		//boss
-		ShowEnemyClanOrBossGroup (heynaBossGroup, hyenaBossItem, h1);
-		ShowEnemyClanOrBossGroup (elephantBossGroup, elephantBossItem, h6);
-		ShowEnemyClanOrBossGroup (hippoBossGroup, hippoBossItem, h2);
-		ShowEnemyClanOrBossGroup (leopardBossGroup, leopardBossItem, h4);
-		ShowEnemyClanOrBossGroup (crocBossGroup, crocBossItem, h3);
-		ShowEnemyClanOrBossGroup (cheetahBossGroup, cheetahBossItem, h5);
+		ShowEnemyClanOrBossGroup (heynaBossGroup, hyenaBossItem, showHyenaBoss);
+		ShowEnemyClanOrBossGroup (elephantBossGroup, elephantBossItem, showElephantBoss);
+		ShowEnemyClanOrBossGroup (hippoBossGroup, hippoBossItem, showHippoBoss);
+		ShowEnemyClanOrBossGroup (leopardBossGroup, leopardBossItem, showLeopardBoss);
+		ShowEnemyClanOrBossGroup (crocBossGroup, crocBossItem, showCrocBoss);
+		ShowEnemyClanOrBossGroup (cheetahBossGroup, cheetahBossItem, showCheetahBoss);
 		
 		//enemy clans
-		ShowEnemyClanOrBossGroup (mountainEnemyClanGroup, mountainEnemyItem, m);
-		ShowEnemyClanOrBossGroup (shortHairEnemyClanGroup, shortHairEnemyItem, h);
-		ShowEnemyClanOrBossGroup (greyBeardEnemyClanGroup, greyBeardEnemyItem, s);
-		ShowEnemyClanOrBossGroup (shadowEnemyClanGroup, shadowEnemyItem, x);
+		ShowEnemyClanOrBossGroup (mountainEnemyClanGroup, mountainEnemyItem, showMountainClan);
+		ShowEnemyClanOrBossGroup (shortHairEnemyClanGroup, shortHairEnemyItem, showShortHairClan);
+		ShowEnemyClanOrBossGroup (greyBeardEnemyClanGroup, greyBeardEnemyItem, showGreyBeardClan);
+		ShowEnemyClanOrBossGroup (shadowEnemyClanGroup, shadowEnemyItem, showShadowClan);
 		
 		//super bosses
-		ShowEnemyClanOrBossGroup (hyenaSuperBossGroup, hyenaSuperBossItem, hya);
-		ShowEnemyClanOrBossGroup (elephantSuperBossGroup, elephantSuperBossItem, ele);
-		ShowEnemyClanOrBossGroup (hippoSuperBossGroup, hippoSuperBossItem, hip);
-		ShowEnemyClanOrBossGroup (leopardSuperBossGroup, leopardSuperBossItem, leo);
-		ShowEnemyClanOrBossGroup (crocSuperBossGroup, crocSuperBossItem, cro);
-		ShowEnemyClanOrBossGroup (cheetahSuperBossGroup, cheetahSuperBossItem, che);
+		ShowEnemyClanOrBossGroup (hyenaSuperBossGroup, hyenaSuperBossItem, showHyenaSuperBoss);
+		ShowEnemyClanOrBossGroup (elephantSuperBossGroup, elephantSuperBossItem, showElephantSuperBoss);
+		ShowEnemyClanOrBossGroup (hippoSuperBossGroup, hippoSuperBossItem, showHippoSuperBoss);
+		ShowEnemyClanOrBossGroup (leopardSuperBossGroup, leopardSuperBossItem, showLeopardSuperBoss);
+		ShowEnemyClanOrBossGroup (crocSuperBossGroup, crocSuperBossItem, showCrocSuperBoss);
+		ShowEnemyClanOrBossGroup (cheetahSuperBossGroup, cheetahSuperBossItem, showCheetahSuperBoss);
 	}
 	
 	IEnumerator HideLoadingPanel()
