@@ -96,8 +96,7 @@ public class GameController : MonoBehaviour
 		
 		state = Constants.GameState.kGameStateNotStarted;
 		
-		Constants.ExtraType extra = Constants.ExtraType.kExtraNone;
-		adventuresExtra = extra;
+		adventuresExtra = Constants.ExtraType.kExtraNone;
 		adventuresEnemyParent = Constants.EnemyType.kEnemyNone;
 		
 		if (Controller.GetGameType() != Constants.GameType.kGameTypeAdventures)
@@ -591,7 +590,7 @@ public class GameController : MonoBehaviour
 	{
 		if (CanInteract && HasGameStarted)
 		{
-			Move ( new Vector2 (move.joystickValue.x, move.joystickValue.y), move.joystickAxis.y);
+			Move (move.joystickValue, move.joystickAxis.y);
 			isUsingControls = true;
 		}
 	}
@@ -600,7 +599,7 @@ public class GameController : MonoBehaviour
 	{
 		if (CanInteract && HasGameStarted)
 		{
-			Move ( new Vector2 (move.joystickValue.x, move.joystickValue.y), move.joystickAxis.y);
+			Move (move.joystickValue, move.joystickAxis.y);
 		}
 	}
 	
@@ -646,16 +645,12 @@ public class GameController : MonoBehaviour
 	
 	public int GetEnemyTypeNumber( Constants.EnemyType type )
 	{
-		int val = 0;
-		
-		return val;
+		return 0;
 	}
 	
 	public string GetEnemyTag( Constants.EnemyType type )
 	{
-		string val = "Untagged";
-		
-		return val;
+		return "Untagged";
 	}
 	
 	#region Currency calls
@@ -678,10 +673,7 @@ public class GameController : MonoBehaviour
 			
 			soundManager.PlayLevelUpSound ();
 			
-			int showText = 5;
-			string s = "Level Up";
-			
-			ShowAchNotification (s, showText);
+			ShowAchNotification ("Level Up", 5);
 		}
 		
 		if ( val > 0 )
@@ -1029,8 +1021,7 @@ public class GameController : MonoBehaviour
 	
 	public void ResetJoystick()
 	{
-		EasyJoystick joyStick = joystick.GetComponent<EasyJoystick> ();
-		joyStick.ResetTouchIndex ();
+		joystick.GetComponent<EasyJoystick> ().ResetTouchIndex ();
 	}
 	
 	public void ShowTaskText( string text)
