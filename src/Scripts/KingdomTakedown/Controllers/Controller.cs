@@ -84,7 +84,7 @@ public static class Controller
 		PlayerPrefs.SetInt ("AdventureUnlocked" + number, 1);
 	}
 	
-	public static void SetAventureStars(int number, int stars)
+	public static void SetAdventureStars(int number, int stars)
 	{
 		PlayerPrefs.SetInt ("AdventureStars" + number, stars);
 	}

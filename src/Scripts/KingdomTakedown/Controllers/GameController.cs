@@ -513,7 +513,7 @@ public class GameController : MonoBehaviour
 					//Unlock next adventure
 					Controller.UnlockAdventure(Controller.adventureNumber + 1);
 					
-					Controller.SetAventureStars(Controller.adventureNumber, 3);
+					Controller.SetAdventureStars(Controller.adventureNumber, 3);
 					
 					player.BecomeIdle (true);
 				}
@@ -542,7 +542,7 @@ public class GameController : MonoBehaviour
 	
 	void UpdateGameOverUI()
 	{
-		int type = Controller.GetGamePlayCount ();
+		int playCount = Controller.GetGamePlayCount ();
 	}
 	
 	void LoadLevel( string levelName )
@@ -777,14 +777,14 @@ public class GameController : MonoBehaviour
 	
 	bool ShouldEndAdventure()
 	{
-		int tempVal = 0;
+		int remainingKills = 0;
 		
 		for ( int i = 0; i < adventuresCompleteValues.Length; i++ )
 		{
-			tempVal += adventuresCompleteValues[i];
+			remainingKills += adventuresCompleteValues[i];
 		}
 		
-		if ( tempVal == 0 )
+		if ( remainingKills == 0 )
 		{
 			return true;
 		}
